@@ -10,7 +10,6 @@ using System.Configuration;
 using log4net;
 using PELDEBEX.ServerCluster.Channel.Encrypted;
 
-using Spring.Context;
 using Spring.Context.Support;
 
 namespace PELDEBEX.ServerCluster.Personal.Backup
@@ -67,7 +66,7 @@ namespace PELDEBEX.ServerCluster.Personal.Backup
 
                 // Only the side effect matters: the first call builds every configured object; the
                 // returned context is not kept.
-                IApplicationContext context = ContextRegistry.GetContext();
+                ContextRegistry.GetContext();
                 m_logger.Info("Spring Object Constructed");
                 m_logger.Info("Backup-Restore Service Started");
             }
