@@ -81,7 +81,6 @@ namespace ServiceHost
         protected override void OnStop()
         {
             // Nothing is unregistered here; channels and the context end with the process.
-            ;
         }
 
         /// <summary>
